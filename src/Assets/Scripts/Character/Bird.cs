@@ -1,0 +1,47 @@
+using Assets.Scripts.ManagerBirdVsZombie;
+using UnityEngine;
+using Assets.Scripts.Level;
+
+namespace Assets.Scripts.Character
+{
+    public class BirdMono : MonoBehaviour
+    {
+
+        SingletonManagerBird singletonManagerBird;
+
+        void Start () {
+            singletonManagerBird = SingletonManagerBird.GetInstance();
+        }
+
+        private void OnTriggerEnter2D(Collider2D collider)
+        {
+            string tagCollider = collider.gameObject.name;
+
+            if (tagCollider == "CantAttack") {
+                // Set hoat anh cua Bird khi chet
+                this.gameObject.GetComponent<Animator>().Play("CantAttack");
+            }
+            else if (tagCollider.Substring(0, 6) == "Zombie")
+            {
+                // Xoa Zombie
+                Delele(collider.gameObject);
+            }
+        }
+
+        void Delele(GameObject collOb) {
+            var zombiesScript = ZombieManager.GetZombies();
+            Zombie zombie = null;
+
+            for (int i = 0; i < zombiesScript.Count; i++)
+            {
+                zombie = zombiesScript[i];
+                if (collOb == zombie.goZombie)
+                {
+                    zombie.minusTimeLive = false;
+                    singletonManagerBird.DeleteBird(gameObject);
+                    break;
+                }
+            }
+        }
+    }
+}

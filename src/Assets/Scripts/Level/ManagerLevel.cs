@@ -1,0 +1,118 @@
+using System;
+using System.Collections.Generic;
+using System.Text;
+using UnityEngine;
+
+namespace Assets.Scripts.Level
+{
+    public class ManagerLevel
+    {
+        private int levelSelect;
+        private List<Level> levels;
+        private bool openLevel;
+
+        private ReadVsWriteJsonLevel exeJson;
+
+        private static ManagerLevel managerLevel;
+
+        private PlayPre playPre;
+
+        private ManagerLevel()
+        {
+            levelSelect = 0;
+            playPre = PlayPre.GetInstance();
+            exeJson = new ReadVsWriteJsonLevel();
+            levels = exeJson.Read();
+        }
+
+        public static ManagerLevel GetInstance()
+        {
+            if (managerLevel == null)
+            {
+                managerLevel = new ManagerLevel();
+            }
+            return managerLevel;
+        }
+
+        public void SetOpenLevel(bool openLevel)
+        {
+            this.openLevel = openLevel;
+        }
+
+        public bool IsOpenLevel()
+        {
+            return openLevel;
+        }
+
+        public void SetLevelSelect(int levelSelect)
+        {
+            this.levelSelect = levelSelect;
+        }
+
+        public int GetLevelSelect()
+        {
+            return levelSelect;
+        }
+
+        public List<Wave> GetWaves(int level)
+        {
+            return levels[level].waves;
+        }
+
+        public float GetSpeed()
+        {
+            return levels[levelSelect].speed;
+        }
+
+        /// <summary>
+        /// Cap nhat diem
+        /// </summary>
+        /// <param name="score"></param>
+        public void UpdateScoreLevel(int score)
+        {
+            int bestScore = playPre.GetBestScore(levelSelect);
+            if (bestScore < score)
+            {
+                playPre.SetBestScore(levelSelect, score);
+                UpHightScore(GetTotalScore());
+            }
+        }
+
+        private void UpHightScore(int score)
+        {
+            string url, userEmail;
+            string deviceID = UnityEngine.PlayerPrefs.GetString(Global._pf_email);
+            userEmail = UnityEngine.PlayerPrefs.GetString(Global._pf_email);
+
+            if (string.IsNullOrEmpty(userEmail))
+                userEmail = "Player";
+
+            url = string.Format(Global.url_up, score + string.Empty, userEmail.Replace(" ", "%20"), SystemInfo.deviceUniqueIdentifier, deviceID.Replace(" ", "%20"), Global.id);
+            WWW req = new WWW(url);
+        }
+
+        /// <summary>
+        /// Ham laasy diem cao nhat truoc khi choi
+        /// </summary>
+        /// <returns></returns>
+        public int GetBestScoreBefore()
+        {
+            return playPre.GetBestScore(levelSelect);
+        }
+
+        /// <summary>
+        /// Ham lay tong diem cao nhat
+        /// </summary>
+        /// <returns></returns>
+        public int GetTotalScore()
+        {
+            int totalScore = 0;
+            for (int i = 0; i < levels.Count; i++)
+            {
+                totalScore += playPre.GetBestScore(i);
+            }
+            return totalScore;
+        }
+    }
+
+}
