@@ -12,7 +12,7 @@ namespace Assets.Scripts.ManagerBirdVsZombie
         public GameObject SpawnZombie(TypeZombie typeZombie)
         {
             GameObject newZombie;
-            switch (typeZombie - 1)
+            switch (typeZombie)
             {
                 case TypeZombie.ZombieHeadGreen:
                     newZombie = Instantiate(zombies[0]);

@@ -1,4 +1,3 @@
-using Assets.Scripts.Bird;
 using UnityEngine;
 
 namespace Assets.Scripts.Sound
