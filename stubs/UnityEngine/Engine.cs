@@ -119,7 +119,7 @@ namespace UnityEngine
                     Advance(routine);
                 }
             }
-            foreach (Animator animator in Live().SelectMany(go => go.components.OfType<Animator>()).ToList())
+            foreach (Animator animator in ActiveObjects().SelectMany(go => go.components.OfType<Animator>()).ToList())
             {
                 animator.Tick(FrameTime);
             }
@@ -137,7 +137,10 @@ namespace UnityEngine
             }
         }
 
-        internal static IEnumerable<GameObject> Live()
+        /// <summary>
+        /// Every active object, in the order they were made.
+        /// </summary>
+        public static IEnumerable<GameObject> ActiveObjects()
         {
             return objects.Where(go => go.activeInHierarchy).ToList();
         }
@@ -202,7 +205,7 @@ namespace UnityEngine
                     Call(behaviour, "Start");
                 }
             }
-            foreach (MonoBehaviour behaviour in Live().SelectMany(go => go.components.OfType<MonoBehaviour>()).ToList())
+            foreach (MonoBehaviour behaviour in ActiveObjects().SelectMany(go => go.components.OfType<MonoBehaviour>()).ToList())
             {
                 if (behaviour.enabled && !behaviour.destroyed && !waitingForStart.Contains(behaviour))
                 {

@@ -18,7 +18,7 @@ namespace UnityEngine
         /// </summary>
         public static Camera main
         {
-            get { return Engine.Live().SelectMany(go => go.components.OfType<Camera>()).FirstOrDefault(); }
+            get { return Engine.ActiveObjects().SelectMany(go => go.components.OfType<Camera>()).FirstOrDefault(); }
         }
 
         public Vector3 ScreenToWorldPoint(Vector3 position)

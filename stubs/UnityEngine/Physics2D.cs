@@ -136,7 +136,7 @@ namespace UnityEngine
 
         private static List<Collider2D> Colliders()
         {
-            return Engine.Live().SelectMany(go => go.components.OfType<Collider2D>()).Where(c => c.enabled).ToList();
+            return Engine.ActiveObjects().SelectMany(go => go.components.OfType<Collider2D>()).Where(c => c.enabled).ToList();
         }
 
         /// <summary>

@@ -1,0 +1,90 @@
+using System;
+using System.IO;
+using System.Linq;
+using Assets.Scripts.ManagerBirdVsZombie;
+using Assets.Scripts.PosBird;
+using UnityEngine;
+
+namespace BirdVsZombie.Tests
+{
+    /// <summary>
+    /// Plays the example as a user would: starts it, types commands and reads what it printed.
+    /// </summary>
+    internal static class Game
+    {
+        private static StringWriter output;
+
+        public static void Start(int seed = 1)
+        {
+            Environment.SetEnvironmentVariable("SEED", seed.ToString());
+            PlayerPrefs.DeleteAll();
+            FactoryCoin.GetInstance().ResetLevel();
+            output = new StringWriter();
+            Console.SetOut(output);
+            Example.Program.Start();
+        }
+
+        /// <summary>
+        /// Runs the commands and returns what they printed.
+        /// </summary>
+        public static string Do(params string[] commands)
+        {
+            int start = output.GetStringBuilder().Length;
+            foreach (string command in commands)
+            {
+                Example.Program.Execute(command);
+            }
+            return output.ToString().Substring(start);
+        }
+
+        public static void Play(int level, int seed = 1)
+        {
+            Start(seed);
+            Do("click Play", "wait 1", "click Level" + level, "wait 0.9");
+        }
+
+        /// <summary>
+        /// The board as show prints it, indexed by row: two characters a cell, a bird's letter or '.', then '*'
+        /// where it glows.
+        /// </summary>
+        public static string[] Board()
+        {
+            return Do("show").Split('\n').Where(line => line.Length > 12 && line.Substring(1, 3) == " | ")
+                .Select(line => line.Substring(4, 8)).Reverse().ToArray();
+        }
+
+        /// <summary>
+        /// Fills rows first to last of the three right columns with birds and sends them from the edge.
+        /// </summary>
+        public static string Attack(int first, int last)
+        {
+            Birds(Enumerable.Range(first, last - first + 1).SelectMany(row => new[] { (1, row, 0), (2, row, 0), (3, row, 0) }).ToArray());
+            return Do("swipe 3 " + first + " right", "wait 2");
+        }
+
+        public static int Count(string name)
+        {
+            return Engine.ActiveObjects().Count(go => go.name == name);
+        }
+
+        /// <summary>
+        /// Empties the board, then puts a bird of that kind on each cell, as BoardManager spawns one.
+        /// </summary>
+        public static void Birds(params (int column, int row, int type)[] birds)
+        {
+            SingletonManagerBird.GetInstance().ResetLevel();
+            SingletonPosBird.GetInstance().ResetPosBird();
+            Do("wait 0.02");
+            foreach ((int column, int row, int type) in birds)
+            {
+                int pos = row * BoardManager.NUMBER_HOUSE_BIRD_HOR + column;
+                GameObject bird = GameObject.Find("SpawnBird").GetComponent<FactorySpawnBird>().SpawnBird(type);
+                bird.transform.parent = GameObject.Find("Board").transform;
+                bird.transform.position = BoardManager.lsHouseBird[pos].transform.position + new Vector3(0, 0.2f, 0);
+                bird.name = pos.ToString();
+                SingletonPosBird.GetInstance().ReplacePosBird(pos, pos);
+                SingletonManagerBird.GetInstance().AddBird(new Bird(bird, column, row, type));
+            }
+        }
+    }
+}
