@@ -14,9 +14,15 @@ namespace BirdVsZombie.Tests
     {
         private static StringWriter output;
 
+        /// <summary>
+        /// Where the game sends its scores: no server listens there unless a test starts one.
+        /// </summary>
+        public static string server = "http://127.0.0.1:9";
+
         public static void Start(int seed = 1)
         {
             Environment.SetEnvironmentVariable("SEED", seed.ToString());
+            Environment.SetEnvironmentVariable("SCORE_SERVER", server);
             PlayerPrefs.DeleteAll();
             FactoryCoin.GetInstance().ResetLevel();
             output = new StringWriter();
@@ -60,6 +66,27 @@ namespace BirdVsZombie.Tests
         {
             Birds(Enumerable.Range(first, last - first + 1).SelectMany(row => new[] { (1, row, 0), (2, row, 0), (3, row, 0) }).ToArray());
             return Do("swipe 3 " + first + " right", "wait 2");
+        }
+
+        /// <summary>
+        /// Sends birds through the rows of the wave's zombies until none is left; a dying zombie takes every bird
+        /// of its row, so a row of two takes two tries.
+        /// </summary>
+        public static string KillWave()
+        {
+            string played = string.Empty;
+            Zombie[] wave = ZombieManager.GetZombies().ToArray();
+            for (int tries = 0; tries < 5 && ZombieManager.GetZombies().Intersect(wave).Any(); tries++)
+            {
+                int[] rows = ZombieManager.GetZombies().Intersect(wave).Select(z => z.y).ToArray();
+                played += Attack(rows.Min(), rows.Max()) + Do("wait 1");
+            }
+            return played;
+        }
+
+        public static float Life()
+        {
+            return GameObject.Find("TimeLive").transform.localScale.x;
         }
 
         public static int Count(string name)

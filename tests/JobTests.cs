@@ -1,5 +1,7 @@
 using System.Linq;
+using Assets.Scripts.Level;
 using Assets.Scripts.ManagerBirdVsZombie;
+using Assets.Scripts.Title;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -156,6 +158,136 @@ namespace BirdVsZombie.Tests
                     Assert.InRange(xs[i] - xs[i - 1], 0.6f, 0.65f);
                 }
             }
+        }
+
+        [Fact]
+        public void ZombiesAtTheFenceBurnTheLifeBarToGameOver()
+        {
+            Game.Play(15);
+
+            Game.Do("wait 8");
+
+            Assert.InRange(Game.Life(), 0.1f, 0.95f);
+            Assert.Contains("PanelGameOver [Open]", Game.Do("wait 30", "show"));
+            Assert.Equal(0, Game.Life());
+        }
+
+        [Fact]
+        public void GameOverShowsTheScoresSavesABeatenBestAndStopsTime()
+        {
+            Game.Play(15);
+            Game.KillWave();
+            int coins = Score.GetCoin();
+
+            string shown = Game.Do("wait 40", "show");
+
+            Assert.InRange(coins, 1, 20);
+            Assert.Contains("GameOverScore: Score : " + coins, shown);
+            Assert.Contains("GameOverBest: Best score in level before : " + coins, shown);
+            Assert.Contains("GameOverTotal: Total score in game : " + coins, shown);
+            Assert.Equal(coins, PlayerPrefs.GetInt("BESTER14"));
+            Assert.Equal(0, Time.timeScale);
+            Assert.Contains("Scene: Main Menu", Game.Do("click GameOverMenu", "wait 0.82", "show"));
+            Assert.Equal(1, Time.timeScale);
+        }
+
+        [Fact]
+        public void WinningTheLastWaveOpensNextLevelAndNextUnlocksTheNextLevel()
+        {
+            Game.Play(1);
+
+            string played = Game.KillWave() + Game.KillWave() + Game.Do("show");
+
+            Assert.Contains("♪ SoundVictory(Clone)", played);
+            Assert.Contains("NextLevel [open]", played);
+            Assert.Contains("NextLevelScore: Score : " + Score.GetCoin(), played);
+            Assert.Equal(0, Time.timeScale);
+            played = Game.Do("click Next", "wait 1.5", "show");
+            Assert.Contains("Scene: Select", played);
+            Assert.Contains("Level2 [StateChange]", played);
+        }
+
+        [Fact]
+        public void PauseStopsTimeAndResumeStartsIt()
+        {
+            Game.Play(1);
+            Transform zombie = ZombieManager.GetZombies()[0].goZombie.transform;
+
+            Game.Do("click Pause");
+            float x = zombie.position.x;
+
+            Assert.Contains("PanelPause [Open]", Game.Do("wait 1", "show"));
+            Assert.Equal(x, zombie.position.x);
+            Game.Do("click Resume", "wait 1");
+            Assert.Equal(1, Time.timeScale);
+            Assert.True(zombie.position.x < x);
+        }
+
+        [Fact]
+        public void ABombKillsTheZombiesUnderItOnceTheCoinsAreThere()
+        {
+            Game.Play(1);
+            Assert.Contains("the icon Bomb is off", Game.Do("drag Bomb 0 0"));
+            for (int i = 0; i < Score.AID_BOMB_COIN; i++)
+            {
+                Score.AddScore();
+            }
+            Zombie zombie = ZombieManager.GetZombies()[0];
+            Vector3 at = zombie.goZombie.transform.position;
+
+            string played = Game.Do($"drag Bomb {at.x} {at.y}", "wait 1.2", "show");
+
+            Assert.Contains("♪ SoundBoom(Clone)", played);
+            Assert.Contains("Coin: 0", played);
+            Assert.DoesNotContain(zombie, ZombieManager.GetZombies());
+        }
+
+        [Fact]
+        public void UtilitiesLayOutListsShowDigitsSetTheAspectAndAddChildren()
+        {
+            Game.Play(1);
+            Assert.Equal(5f / 3f, Camera.main.aspect);
+
+            Engine.Reset();
+            GameObject holder = new GameObject("Prefabs");
+            holder.SetActive(false);
+            GameObject item = new GameObject("Item");
+            item.transform.parent = holder.transform;
+            item.AddComponent<RectTransform>().sizeDelta = new Vector2(200, 50);
+            GameObject list = new GameObject("List");
+            list.AddComponent<RectTransform>().sizeDelta = new Vector2(400, 300);
+            ScrollableList scrollableList = list.AddComponent<ScrollableList>();
+            scrollableList.itemPrefab = item;
+            scrollableList.itemCount = 4;
+            scrollableList.columnCount = 2;
+            Engine.Frame();
+
+            RectTransform last = list.transform.GetChild(3).GetComponent<RectTransform>();
+            Assert.Equal("List item at (3,2)", last.name);
+            Assert.Equal(new Vector2(0, -50), last.offsetMin);
+            Assert.Equal(new Vector2(200, 0), last.offsetMax);
+            Assert.Equal(100, list.GetComponent<RectTransform>().rect.height);
+
+            GameObject[] digits = { new GameObject("D0"), new GameObject("D1"), new GameObject("D2") };
+            Sprite[] numbers = new Sprite[10];
+            for (int i = 0; i < 10; i++)
+            {
+                numbers[i] = new Sprite(i.ToString(), Vector2.zero);
+                if (i < 3)
+                {
+                    digits[i].AddComponent<SpriteRenderer>();
+                }
+            }
+            ShowText.SetScore(7, digits, numbers);
+            Assert.Equal("7", digits[0].GetComponent<SpriteRenderer>().sprite.name);
+            Assert.Null(digits[1].GetComponent<SpriteRenderer>().sprite);
+            ShowText.SetScore(4096, digits, numbers);
+            Assert.Equal("409", string.Concat(digits.Select(d => d.GetComponent<SpriteRenderer>().sprite.name)));
+
+            list.transform.position = new Vector3(3, 4, 0);
+            GameObject child = ICTools.AddChild(list, item);
+            Assert.Equal(list.transform, child.transform.parent);
+            Assert.Equal(new Vector3(3, 4, 0), child.transform.position);
         }
 
         private static int Birds()
