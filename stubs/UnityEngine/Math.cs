@@ -62,11 +62,6 @@ namespace UnityEngine
             get { return (float)Math.Sqrt(x * x + y * y + z * z); }
         }
 
-        public static float Distance(Vector3 a, Vector3 b)
-        {
-            return (a - b).magnitude;
-        }
-
         /// <summary>
         /// Moves current towards target by at most maxDistanceDelta.
         /// </summary>
