@@ -68,7 +68,7 @@ namespace BirdVsZombie.Tests
         public void AFullBoardWithNoGroupToSendEndsTheGame()
         {
             Game.Play(1);
-            Game.Birds(Enumerable.Range(0, 28).Select(i => (i % 4, i / 4, (i % 4 + i / 4) % 2)).ToArray());
+            Game.FullBoardWithNoGroup();
 
             Assert.Contains("PanelGameOver [Open]", Game.Do("wait 2.7", "show"));
         }
@@ -91,7 +91,7 @@ namespace BirdVsZombie.Tests
         public void GameOverResetPlaysTheLevelAgain()
         {
             Game.Play(1);
-            Game.Birds(Enumerable.Range(0, 28).Select(i => (i % 4, i / 4, (i % 4 + i / 4) % 2)).ToArray());
+            Game.FullBoardWithNoGroup();
             Game.Do("wait 2.7");
 
             string played = Game.Do("click GameOverReset", "wait 0.82", "show");
@@ -99,6 +99,21 @@ namespace BirdVsZombie.Tests
             Assert.Contains("PanelGameOver []", played);
             Assert.Contains("Wave: Wave 1/2", played);
             Assert.Equal(1, Time.timeScale);
+        }
+
+        [Fact]
+        public void ABestThatIsNotBeatenStaysAndShowsAsTheBestBefore()
+        {
+            Game.Play(1);
+            PlayerPrefs.SetInt("BESTER0", 50);
+            Score.AddScore();
+            Game.FullBoardWithNoGroup();
+
+            string shown = Game.Do("wait 2.7", "show");
+
+            Assert.Contains("GameOverScore: Score : 1", shown);
+            Assert.Contains("GameOverBest: Best score in level before : 50", shown);
+            Assert.Equal(50, PlayerPrefs.GetInt("BESTER0"));
         }
 
         [Fact]

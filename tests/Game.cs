@@ -60,6 +60,14 @@ namespace BirdVsZombie.Tests
         }
 
         /// <summary>
+        /// Fills every house with birds of two kinds in turn, so that no two alike touch.
+        /// </summary>
+        public static void FullBoardWithNoGroup()
+        {
+            Birds(Enumerable.Range(0, 28).Select(i => (i % 4, i / 4, (i % 4 + i / 4) % 2)).ToArray());
+        }
+
+        /// <summary>
         /// Fills rows first to last of the three right columns with birds and sends them from the edge.
         /// </summary>
         public static string Attack(int first, int last)

@@ -37,7 +37,7 @@ namespace BirdVsZombie.Tests
             Game.Play(1);
             Game.KillWave();
             int coins = Score.GetCoin();
-            Game.Birds(Enumerable.Range(0, 28).Select(i => (i % 4, i / 4, (i % 4 + i / 4) % 2)).ToArray());
+            Game.FullBoardWithNoGroup();
             Game.Do("wait 2.7");
 
             for (int i = 0; i < 50 && Get("getDiem?game_id=451&mark=" + SystemInfo.deviceUniqueIdentifier) != coins.ToString(); i++)

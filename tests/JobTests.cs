@@ -183,7 +183,7 @@ namespace BirdVsZombie.Tests
 
             Assert.InRange(coins, 1, 20);
             Assert.Contains("GameOverScore: Score : " + coins, shown);
-            Assert.Contains("GameOverBest: Best score in level before : " + coins, shown);
+            Assert.Contains("GameOverBest: Best score in level before : 0", shown);
             Assert.Contains("GameOverTotal: Total score in game : " + coins, shown);
             Assert.Equal(coins, PlayerPrefs.GetInt("BESTER14"));
             Assert.Equal(0, Time.timeScale);

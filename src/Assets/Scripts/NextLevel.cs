@@ -115,10 +115,10 @@ namespace Assets.Scripts
                 animFadeBackground.Play("Fade in background");
                 singletonSound.SoundChain();
                 //Update total score
-                managerLevel.UpdateScoreLevel(Score.GetCoin());
                 score.text = "Score : " + Score.GetCoin();
                 bestBefore.text = "Best score in level before : " 
                     + managerLevel.GetBestScoreBefore();
+                managerLevel.UpdateScoreLevel(Score.GetCoin());
                 totalScore.text = "Total score in game : " + managerLevel.GetTotalScore();
 
                 Time.timeScale = 0;

@@ -67,9 +67,9 @@ namespace Assets.Scripts.Title
                 animGameOver.Play("Open");
                 animFadeBackground.Play("Fade in background");
                 singletonSound.SoundChain();
-                managerLevel.UpdateScoreLevel(Score.GetCoin());
                 score.text = "Score : " + Score.GetCoin();
                 bestBefore.text = "Best score in level before : " + managerLevel.GetBestScoreBefore();
+                managerLevel.UpdateScoreLevel(Score.GetCoin());
                 totalScore.text = "Total score in game : " + managerLevel.GetTotalScore();
                 Time.timeScale = 0;
                 canTouchResume = true;
