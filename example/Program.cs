@@ -4,7 +4,6 @@ using System;
 using System.Linq;
 using Assets.Scripts.Level;
 using Assets.Scripts.ManagerBirdVsZombie;
-using Assets.Scripts.Title;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
