@@ -1,6 +1,8 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Reflection;
+using System.Runtime.CompilerServices;
 using Assets.Scripts.ManagerBirdVsZombie;
 using Assets.Scripts.PosBird;
 using UnityEngine;
@@ -24,10 +26,32 @@ namespace BirdVsZombie.Tests
             Environment.SetEnvironmentVariable("SEED", seed.ToString());
             Environment.SetEnvironmentVariable("SCORE_SERVER", server);
             PlayerPrefs.DeleteAll();
-            FactoryCoin.GetInstance().ResetLevel();
+            ResetStatics();
             output = new StringWriter();
             Console.SetOut(output);
             Example.Program.Start();
+        }
+
+        /// <summary>
+        /// The game's static fields (singletons, the level chosen, flags) as a fresh start has them, read before
+        /// any test runs.
+        /// </summary>
+        private static (FieldInfo field, object value)[] freshStatics;
+
+        [ModuleInitializer]
+        internal static void ReadFreshStatics()
+        {
+            freshStatics = typeof(BoardManager).Assembly.GetTypes().Where(type => !type.ContainsGenericParameters)
+                .SelectMany(type => type.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic))
+                .Where(field => !field.IsLiteral && !field.IsInitOnly).Select(field => (field, field.GetValue(null))).ToArray();
+        }
+
+        private static void ResetStatics()
+        {
+            foreach ((FieldInfo field, object value) in freshStatics)
+            {
+                field.SetValue(null, value);
+            }
         }
 
         /// <summary>

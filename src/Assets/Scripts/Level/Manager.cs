@@ -43,6 +43,7 @@ namespace Assets.Scripts.Level
                 playPre.SetFirstPlay();
                 playPre.SetUnClock(0);
                 StartCoroutine(EnableBlock(levels[0]));
+                openLevel = false;
             }
             else if (openLevel)
             {

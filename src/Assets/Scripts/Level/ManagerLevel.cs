@@ -19,7 +19,7 @@ namespace Assets.Scripts.Level
 
         private ManagerLevel()
         {
-            levelSelect = 0;
+            levelSelect = -1;
             playPre = PlayPre.GetInstance();
             exeJson = new ReadVsWriteJsonLevel();
             levels = exeJson.Read();
