@@ -53,9 +53,14 @@ namespace Example
             {
                 case "click":
                     Button button = GameObject.Find(words[1])?.GetComponent<Button>();
+                    Animator level = button?.GetComponent<Animator>();
                     if (button == null)
                     {
                         Console.WriteLine("no button " + words[1]);
+                    }
+                    else if (level != null && level.state != "StateOpen" && level.state != "StateChange")
+                    {
+                        Console.WriteLine("the level " + words[1] + " is locked");
                     }
                     else
                     {
@@ -119,7 +124,7 @@ namespace Example
         }
 
         /// <summary>
-        /// The scene, its texts and animator states; on Play also the board, the zombies and the life bar.
+        /// The scene, its texts, images (a sprite's name, or dim) and animator states; on Play also the board, the zombies and the life bar.
         /// </summary>
         private static void Show()
         {
@@ -127,6 +132,11 @@ namespace Example
             foreach (Text text in Engine.ActiveObjects().Select(go => go.GetComponent<Text>()).Where(text => text != null))
             {
                 Console.WriteLine(PathOf(text.transform) + ": " + text.text);
+            }
+            foreach (Image image in Engine.ActiveObjects().Select(go => go.GetComponent<Image>())
+                .Where(image => image != null && (image.sprite != null || image.color.a < 1)))
+            {
+                Console.WriteLine(PathOf(image.transform) + ": " + (image.sprite != null ? image.sprite.name : "dim"));
             }
             foreach (Animator animator in Scenes.Animators.Where(animator => animator.gameObject.activeInHierarchy))
             {

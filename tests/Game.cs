@@ -3,6 +3,7 @@ using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Runtime.CompilerServices;
+using Assets.Scripts.Level;
 using Assets.Scripts.ManagerBirdVsZombie;
 using Assets.Scripts.PosBird;
 using UnityEngine;
@@ -67,9 +68,16 @@ namespace BirdVsZombie.Tests
             return output.ToString().Substring(start);
         }
 
+        /// <summary>
+        /// Opens the level as a player would who has won the levels before it.
+        /// </summary>
         public static void Play(int level, int seed = 1)
         {
             Start(seed);
+            for (int i = 0; i < level; i++)
+            {
+                PlayPre.GetInstance().SetUnClock(i);
+            }
             Do("click Play", "wait 1", "click Level" + level, "wait 0.9");
         }
 
