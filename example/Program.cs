@@ -124,7 +124,8 @@ namespace Example
         }
 
         /// <summary>
-        /// The scene, its texts, images (a sprite's name, or dim) and animator states; on Play also the board, the zombies and the life bar.
+        /// The scene, its texts, images (a sprite's name, or dim) and animator states; on Play also the board, the
+        /// zombies and the life bar.
         /// </summary>
         private static void Show()
         {

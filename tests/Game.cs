@@ -44,7 +44,8 @@ namespace BirdVsZombie.Tests
         {
             freshStatics = typeof(BoardManager).Assembly.GetTypes().Where(type => !type.ContainsGenericParameters)
                 .SelectMany(type => type.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic))
-                .Where(field => !field.IsLiteral && !field.IsInitOnly).Select(field => (field, field.GetValue(null))).ToArray();
+                .Where(field => !field.IsLiteral && !field.IsInitOnly)
+                .Select(field => (field, field.GetValue(null))).ToArray();
         }
 
         private static void ResetStatics()
