@@ -74,8 +74,9 @@ namespace BirdVsZombie.Tests
             Assert.Null(GameObject.Find("Prev"));
             Assert.Contains("Content/31/Name: P35", Game.Do("click Next", "wait 1", "show"));
             Assert.Equal(30, content.childCount);
+            Assert.Contains("Content/65/Name: P1", Game.Do("click Next", "wait 1", "show"));
             Assert.Null(GameObject.Find("Next"));
-            Assert.Contains("Content/1/Name: P65", Game.Do("click Prev", "wait 1", "show"));
+            Assert.Contains("Content/1/Name: P65", Game.Do("click Prev", "wait 1", "click Prev", "wait 1", "show"));
         }
 
         [Fact]

@@ -107,7 +107,7 @@ namespace Assets.Scripts.Level
 
                 string str_count = doc.Descendants("results").Select(x => x.Attribute("count").Value).ToList()[0];
                 count = int.Parse(str_count);
-                countpage = count / 30;
+                countpage = (count + 29) / 30;
                 
                 StartCoroutine(GetMyScore(url_myscore + mark));
                 
@@ -242,7 +242,7 @@ namespace Assets.Scripts.Level
 
         void ShowData()
         {
-            page = int.Parse(ListPlayer[0].Pos) / 30 + 1;
+            if (ListPlayer.Count > 0) page = int.Parse(ListPlayer[0].Pos) / 30 + 1;
             float width = ItemPlayer.GetComponent<RectTransform>().rect.width;
             float height = ListPlayer.Count * dis_y;
             Content.sizeDelta = new Vector2(width, height);
@@ -365,9 +365,9 @@ namespace Assets.Scripts.Level
             string url;
 
             string mail = PlayerPrefs.GetString(Global._pf_email);
-            string _name = PlayerPrefs.GetString(Global._pf_email);
+            string _name = PlayerPrefs.GetString("_pf_email");
             if (string.IsNullOrEmpty(_name)) _name = "Player";
-            url = string.Format(Global.url_up, PlayerPrefs.GetInt(Global._pf_max_score), _name.Replace(" ", "%20"), SystemInfo.deviceUniqueIdentifier, mail.Replace(" ", "%20"), Global.id);
+            url = string.Format(Global.url_up, PlayerPrefs.GetInt(Global._pf_max_score), System.Uri.EscapeDataString(_name), SystemInfo.deviceUniqueIdentifier, System.Uri.EscapeDataString(mail), Global.id);
             StartCoroutine(PostHightScore(url));
         }
     }
