@@ -82,12 +82,12 @@ namespace Assets.Scripts.Level
         {
             string url, userEmail;
             string deviceID = UnityEngine.PlayerPrefs.GetString(Global._pf_email);
-            userEmail = UnityEngine.PlayerPrefs.GetString(Global._pf_email);
+            userEmail = UnityEngine.PlayerPrefs.GetString("_pf_email");
 
             if (string.IsNullOrEmpty(userEmail))
                 userEmail = "Player";
 
-            url = string.Format(Global.url_up, score + string.Empty, userEmail.Replace(" ", "%20"), SystemInfo.deviceUniqueIdentifier, deviceID.Replace(" ", "%20"), Global.id);
+            url = string.Format(Global.url_up, score + string.Empty, System.Uri.EscapeDataString(userEmail), SystemInfo.deviceUniqueIdentifier, System.Uri.EscapeDataString(deviceID), Global.id);
             WWW req = new WWW(url);
         }
 
