@@ -250,11 +250,16 @@ namespace UnityEngine
             }
         }
 
-        internal static void StartCoroutine(MonoBehaviour owner, IEnumerator body)
+        internal static void StartCoroutine(MonoBehaviour owner, IEnumerator body, string name = null)
         {
-            Routine routine = new Routine { owner = owner, body = body };
+            Routine routine = new Routine { owner = owner, body = body, name = name };
             routines.Add(routine);
             Advance(routine);
+        }
+
+        internal static void StopCoroutine(MonoBehaviour owner, string name)
+        {
+            routines.RemoveAll(routine => routine.owner == owner && routine.name == name);
         }
 
         private static void Advance(Routine routine)
@@ -283,6 +288,7 @@ namespace UnityEngine
         {
             public MonoBehaviour owner;
             public IEnumerator body;
+            public string name;
             private object instruction;
             private double resumeAt;
             private int frame;

@@ -19,7 +19,15 @@ namespace UnityEngine
 
         public void StartCoroutine(string methodName)
         {
-            StartCoroutine((IEnumerator)Engine.Call(this, methodName));
+            Engine.StartCoroutine(this, (IEnumerator)Engine.Call(this, methodName), methodName);
+        }
+
+        /// <summary>
+        /// Stops the coroutines that this script started by the method's name.
+        /// </summary>
+        public void StopCoroutine(string methodName)
+        {
+            Engine.StopCoroutine(this, methodName);
         }
 
         /// <summary>

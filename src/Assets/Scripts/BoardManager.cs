@@ -244,7 +244,7 @@ public class BoardManager : MonoBehaviour
 				int index = i * NUMBER_HOUSE_BIRD_HOR + j;
 				lsHouseBird[index] = Instantiate(houseBird);
 				lsHouseBird[index].transform.parent = transform;
-				lsHouseBird[index].transform.position = new Vector3(j * (heightHouseBird + DISTANCE_HOUSE_BIRD_HOR), i * (widthHouseBird + DISTANCE_HOUSE_BIRD_VER), 0);
+				lsHouseBird[index].transform.position = new Vector3(j * (widthHouseBird + DISTANCE_HOUSE_BIRD_HOR), i * (heightHouseBird + DISTANCE_HOUSE_BIRD_VER), 0);
 				lsHouseBird[index].transform.position += transform.position;
 				lsHouseBird[index].name = "hb" + index;
 			}

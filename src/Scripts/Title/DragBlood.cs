@@ -45,6 +45,7 @@ namespace Assets.Scripts.Title
         public void OnBeginDrag(PointerEventData eventData)
         {
             bloodSpawn.SetActive(true);   
+            goBackToBloodIcon = false;
         }
 
         public void OnDrag(PointerEventData eventData)

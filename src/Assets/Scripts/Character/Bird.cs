@@ -21,7 +21,7 @@ namespace Assets.Scripts.Character
                 // Set hoat anh cua Bird khi chet
                 this.gameObject.GetComponent<Animator>().Play("CantAttack");
             }
-            else if (tagCollider.Substring(0, 6) == "Zombie")
+            else if (tagCollider.StartsWith("Zombie"))
             {
                 // Xoa Zombie
                 Delele(collider.gameObject);

@@ -66,8 +66,13 @@ namespace Assets.Scripts.Character
                 zombieObject.canGo = true;
             }
 
-            if (tag == "Armor") {
+            if (tag.Contains("Armor")) {
                 Destroy(fire);
+            }
+
+            if (tag == "Fence")
+            {
+                StopCoroutine("MinusTime");
             }
         }
 
@@ -91,7 +96,7 @@ namespace Assets.Scripts.Character
             if (tag == "Fence")
             {
                 fire = SpawnFire();
-                StartCoroutine(MinusTime());
+                StartCoroutine("MinusTime");
             }
             else if (tag.Contains("Armor"))
             {
@@ -136,7 +141,7 @@ namespace Assets.Scripts.Character
         IEnumerator MinusTime() {
             TimeLive.MinusTime();
             yield return new WaitForSeconds(TimeLive.TIME_MINUS);
-            StartCoroutine(MinusTime());
+            StartCoroutine("MinusTime");
         }
 
         IEnumerator MinusTimeArmor(GameObject armor, TimeLiveArmor timeLiveArmor)

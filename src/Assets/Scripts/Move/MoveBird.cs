@@ -14,7 +14,7 @@ namespace Assets.Scripts.MoveBird
 
         public void Move()
         {
-            for (int i = 0; i < strateryMoveBirds.Count; i++)
+            for (int i = strateryMoveBirds.Count - 1; i >= 0; i--)
             {
                 strateryMoveBirds[i].Move();
             }
