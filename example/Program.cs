@@ -16,6 +16,8 @@ namespace Example
 
         private static readonly string[] scoreUrls = { Global.url_up, Global.url_top, Global.url_get };
 
+        private const string Usage = "commands: click NAME, swipe COL ROW left|right|up|down, drag NAME X Y, wait SECONDS, show, quit";
+
         public static void Main()
         {
             Start();
@@ -49,43 +51,50 @@ namespace Example
         public static bool Execute(string line)
         {
             string[] words = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
-            switch (words.FirstOrDefault())
+            try
             {
-                case "click":
-                    Button button = GameObject.Find(words[1])?.GetComponent<Button>();
-                    Animator level = button?.GetComponent<Animator>();
-                    if (button == null)
-                    {
-                        Console.WriteLine("no button " + words[1]);
-                    }
-                    else if (level != null && level.state != "StateOpen" && level.state != "StateChange")
-                    {
-                        Console.WriteLine("the level " + words[1] + " is locked");
-                    }
-                    else
-                    {
-                        button.onClick.Invoke();
-                    }
-                    break;
-                case "swipe":
-                    Swipe(int.Parse(words[1]), int.Parse(words[2]), words[3]);
-                    break;
-                case "drag":
-                    Drag(words[1], float.Parse(words[2]), float.Parse(words[3]));
-                    break;
-                case "wait":
-                    Engine.Run(float.Parse(words[1]));
-                    break;
-                case "show":
-                    Show();
-                    break;
-                case "quit":
-                    return false;
-                case null:
-                    break;
-                default:
-                    Console.WriteLine("commands: click NAME, swipe COL ROW left|right|up|down, drag NAME X Y, wait SECONDS, show, quit");
-                    break;
+                switch (words.FirstOrDefault())
+                {
+                    case "click":
+                        Button button = GameObject.Find(words[1])?.GetComponent<Button>();
+                        Animator level = button?.GetComponent<Animator>();
+                        if (button == null)
+                        {
+                            Console.WriteLine("no button " + words[1]);
+                        }
+                        else if (level != null && level.state != "StateOpen" && level.state != "StateChange")
+                        {
+                            Console.WriteLine("the level " + words[1] + " is locked");
+                        }
+                        else
+                        {
+                            button.onClick.Invoke();
+                        }
+                        break;
+                    case "swipe":
+                        Swipe(int.Parse(words[1]), int.Parse(words[2]), words[3]);
+                        break;
+                    case "drag":
+                        Drag(words[1], float.Parse(words[2]), float.Parse(words[3]));
+                        break;
+                    case "wait":
+                        Engine.Run(float.Parse(words[1]));
+                        break;
+                    case "show":
+                        Show();
+                        break;
+                    case "quit":
+                        return false;
+                    case null:
+                        break;
+                    default:
+                        Console.WriteLine(Usage);
+                        break;
+                }
+            }
+            catch (Exception e) when (e is IndexOutOfRangeException || e is FormatException)
+            {
+                Console.WriteLine(Usage);
             }
             return true;
         }
