@@ -20,7 +20,7 @@ public class ScrollableList : MonoBehaviour {
 // apply ratio to item's height
         float height = rowRectTransform.rect.height * ratio;
 // calculate the row count
-        int rowCount = (int) itemCount / columnCount;
+        int rowCount = itemCount / columnCount;
 
         if (itemCount % columnCount > 0) rowCount++;
 

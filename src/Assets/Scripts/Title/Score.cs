@@ -8,8 +8,8 @@ namespace Assets.Scripts.Title
         public static readonly int AID_BOMB_COIN = 5, AID_LIGHTING_COIN = 15,
                                    AID_BLOOD_COIN = 10, AID_ARMOR_COIN = 10;
 
-        private static readonly float ANPHA_DISABLE = (float)0.43,
-                                      ANPHA_ENABLE = (float)1;
+        private static readonly float ANPHA_DISABLE = 0.43f,
+                                      ANPHA_ENABLE = 1f;
 
         private static GameObject bomb, lighting, blood, armor;
 

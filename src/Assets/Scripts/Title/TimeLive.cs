@@ -5,9 +5,9 @@ namespace Assets.Scripts.Title
     public class TimeLive : MonoBehaviour
     {
         private static readonly float MAX_LIVE = 200.0f;
-        public static readonly float TIME_MINUS = (float)0.5;
+        public static readonly float TIME_MINUS = 0.5f;
 
-        private static readonly float LIVE_MINUS = (float)1.0, LIVE_PLUS = (float)50.0;
+        private static readonly float LIVE_MINUS = 1.0f, LIVE_PLUS = 50.0f;
 
         private static float liveCurrent;
 

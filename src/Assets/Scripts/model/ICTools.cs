@@ -7,7 +7,7 @@ namespace Assets.Scripts.Level
 
         public static GameObject AddChild(GameObject parent, GameObject prefab)
         {
-            GameObject go = Instantiate(prefab) as GameObject;
+            GameObject go = Instantiate(prefab);
 
             if (go != null && parent != null)
             {
