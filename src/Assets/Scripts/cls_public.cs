@@ -17,12 +17,10 @@ public class cls_public : MonoBehaviour {
 
     public static string getEmail()
     {
-        string email = string.Empty;
         AndroidJavaClass jc = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
         AndroidJavaObject currentActivity = jc.GetStatic<AndroidJavaObject>("currentActivity");
 
-        email = currentActivity.Call<string>("getEmail");
-        return email;
+        return currentActivity.Call<string>("getEmail");
     }
 
     public static string getName()

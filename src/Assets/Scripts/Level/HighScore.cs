@@ -111,7 +111,7 @@ namespace Assets.Scripts.Level
                 
                 StartCoroutine(GetMyScore(url_myscore + mark));
                 
-                IEnumerable<InfoPlayer> pp = doc.Descendants("items")
+                ListPlayer = doc.Descendants("items")
                                     .Select(x => new InfoPlayer()
                                     {
                                         Id = x.Element("id").Value,
@@ -120,8 +120,7 @@ namespace Assets.Scripts.Level
                                         Email = x.Element("email").Value,
                                         Mark = x.Element("mark").Value,
                                         Pos = x.Element("pos").Value
-                                    });
-                ListPlayer = pp.ToList();
+                                    }).ToList();
 
                 message.text = string.Empty;
                 ShowData();
@@ -356,8 +355,7 @@ namespace Assets.Scripts.Level
 
         IEnumerator PostHightScore(string _url)
         {
-            WWW hs_get = new WWW(_url);
-            yield return hs_get;
+            yield return new WWW(_url);
         }
 
         void UpHightScore()

@@ -88,7 +88,7 @@ namespace Assets.Scripts.Level
                 userEmail = "Player";
 
             url = string.Format(Global.url_up, score + string.Empty, System.Uri.EscapeDataString(userEmail), SystemInfo.deviceUniqueIdentifier, System.Uri.EscapeDataString(deviceID), Global.id);
-            WWW req = new WWW(url);
+            new WWW(url);
         }
 
         /// <summary>

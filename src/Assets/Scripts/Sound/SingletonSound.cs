@@ -124,11 +124,7 @@ namespace Assets.Scripts.Sound
 
         public void ChangeStateMusic()
         {
-            int statusMusic;
-
-            statusMusic = GetStatusMusic();
-
-            if (statusMusic == ON)
+            if (GetStatusMusic() == ON)
             {
                 PlayerPrefs.SetInt("Music", OFF);
             }

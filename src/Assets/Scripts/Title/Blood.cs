@@ -6,11 +6,7 @@ namespace Assets.Scripts.Title
     {
         void OnTriggerEnter2D(Collider2D other)
         {
-            string nameGameObjectTouch;
-
-            nameGameObjectTouch = other.gameObject.name;
-
-            if (nameGameObjectTouch == "Fence")
+            if (other.gameObject.name == "Fence")
             {
                 DragBlood.isColliderFence = true;
             }

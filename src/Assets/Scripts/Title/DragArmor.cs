@@ -21,9 +21,7 @@ namespace Assets.Scripts.Title
 
         public void OnBeginDrag(PointerEventData eventData)
         {
-            bool createNew;
-
-            createNew = true;
+            bool createNew = true;
 
             for (int x = 0; x < armors.Count; x++)
             {

@@ -67,11 +67,8 @@ namespace Assets.Scripts.Title
 
         private static void AidItem(GameObject aid, int aidCoin)
         {
-            Image image;
-            Color tmp;
-
-            image = aid.GetComponent<Image>();
-            tmp = image.color;
+            Image image = aid.GetComponent<Image>();
+            Color tmp = image.color;
 
             if (coin >= aidCoin)
             {
