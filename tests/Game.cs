@@ -77,7 +77,7 @@ namespace BirdVsZombie.Tests
             Start(seed);
             for (int i = 0; i < level; i++)
             {
-                PlayPre.GetInstance().SetUnClock(i);
+                PlayPre.GetInstance().SetUnlock(i);
             }
             Do("click Play", "wait 1", "click Level" + level, "wait 0.9");
         }

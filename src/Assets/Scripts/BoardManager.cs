@@ -151,25 +151,25 @@ public class BoardManager : MonoBehaviour
 				xBirdTouch = id % NUMBER_HOUSE_BIRD_HOR;
 				yBirdTouch = id / NUMBER_HOUSE_BIRD_HOR;
             }
-			int hor = -1;
+			int direction = -1;
 			float dirX = fingerStartPos.x - fingerEndPos.x;
 			float dirY = fingerStartPos.y - fingerEndPos.y;
 			// tinh huong vuot
 			if (Mathf.Abs(dirX) > Mathf.Abs(dirY)) {
-				hor = (dirX < 0) ? 0 : 2; // right : left
+				direction = (dirX < 0) ? 0 : 2; // right : left
 			}
 			else {
-				hor = (dirY < 0) ? 1 : 3; // up : down
+				direction = (dirY < 0) ? 1 : 3; // up : down
 			}
 			// Sound: Move 
 			singletionSound.SoundMove();
-			MoveByArrow(hor);
+			MoveByArrow(direction);
         }
 		return false;
 	}
 
-	void MoveByArrow (int id) {
-		switch (id) {
+	void MoveByArrow (int direction) {
+		switch (direction) {
 			case 0:
 				moveBird.CheckMoveBird(new MoveBirdRight(xBirdTouch, yBirdTouch), fingerStartPos);
 				effectAttack.TurnOff();

@@ -124,7 +124,7 @@ namespace Assets.Scripts.ManagerBirdVsZombie
             for (int i = 0; i < lsSpawnZombie.Count; i++)
             {
                 zb = lsSpawnZombie[i];
-                posYRandom = GetRandomPositionYMax(posYZombieCanSpam);
+                posYRandom = GetRandomPositionYMin(posYZombieCanSpam);
                 posX = RandomXZombieOb(wavePresent.xMin, wavePresent.xMax, posYRandom);
 
                 posYZombieCanSpam.Remove(posYRandom);
@@ -193,7 +193,7 @@ namespace Assets.Scripts.ManagerBirdVsZombie
             return posYZombies;
         }
 
-        private int GetRandomPositionYMax(List<int> pos)
+        private int GetRandomPositionYMin(List<int> pos)
         {
             int minPos = pos[0];
             for (int i = 1; i < pos.Count; i++)

@@ -41,7 +41,7 @@ namespace Assets.Scripts.Level
             if (firstPlay == PlayPre.FIRST_PLAY)
             {
                 playPre.SetFirstPlay();
-                playPre.SetUnClock(0);
+                playPre.SetUnlock(0);
                 StartCoroutine(EnableBlock(levels[0]));
                 openLevel = false;
             }
@@ -51,7 +51,7 @@ namespace Assets.Scripts.Level
                 {
                     if (playPre.GetLockLevel(i) == PlayPre.LOCK)
                     {
-                        playPre.SetUnClock(i);
+                        playPre.SetUnlock(i);
                         StartCoroutine(EnableBlock(levels[i]));
                         break;
                     }

@@ -80,14 +80,14 @@ namespace Assets.Scripts.Level
 
         private void UpHightScore(int score)
         {
-            string url, userEmail;
-            string deviceID = UnityEngine.PlayerPrefs.GetString(Global._pf_email);
-            userEmail = UnityEngine.PlayerPrefs.GetString("_pf_email");
+            string url, userName;
+            string email = UnityEngine.PlayerPrefs.GetString(Global._pf_email);
+            userName = UnityEngine.PlayerPrefs.GetString("_pf_email");
 
-            if (string.IsNullOrEmpty(userEmail))
-                userEmail = "Player";
+            if (string.IsNullOrEmpty(userName))
+                userName = "Player";
 
-            url = string.Format(Global.url_up, score + string.Empty, System.Uri.EscapeDataString(userEmail), SystemInfo.deviceUniqueIdentifier, System.Uri.EscapeDataString(deviceID), Global.id);
+            url = string.Format(Global.url_up, score + string.Empty, System.Uri.EscapeDataString(userName), SystemInfo.deviceUniqueIdentifier, System.Uri.EscapeDataString(email), Global.id);
             new WWW(url);
         }
 

@@ -46,7 +46,7 @@ namespace Assets.Scripts.Level
            return PlayerPrefs.GetInt("FIRST_PLAY", FIRST_PLAY);
         }
 
-        public void SetUnClock(int level)
+        public void SetUnlock(int level)
         {
             PlayerPrefs.SetInt("LOCK" + level, UN_LOCK); 
         }

@@ -186,24 +186,24 @@ namespace Assets.Scripts.MoveBird
         {
             if (canGoToAttack)
             {
-                List<Bird> listOfListBird = cloneRefBird.GetBirdAttack();
-                if (listOfListBird != null)
+                List<Bird> lsBirdAttack = cloneRefBird.GetBirdAttack();
+                if (lsBirdAttack != null)
                 {
 
                     BoardManager.isAttacking = true;
                     speedMoveBird = 10f * Time.deltaTime;
 
-                    effectAttack.TurnOff(listOfListBird);
-                    for (int i = 0; i < listOfListBird.Count; i++)
+                    effectAttack.TurnOff(lsBirdAttack);
+                    for (int i = 0; i < lsBirdAttack.Count; i++)
                     {
 
 
-                        Vector3 startPos = listOfListBird[i].GetBirdGO().transform.position;//Get Position Bird
+                        Vector3 startPos = lsBirdAttack[i].GetBirdGO().transform.position;//Get Position Bird
                         Vector3 finishPos = new Vector3(13 /*Right side*/, startPos.y, 0);
 
                         if (startPos != finishPos)
                         {
-                            listOfListBird[i].GetBirdGO().transform.position = 
+                            lsBirdAttack[i].GetBirdGO().transform.position = 
                                 Vector3.MoveTowards(startPos,finishPos,speedMoveBird);
                         }
                         else

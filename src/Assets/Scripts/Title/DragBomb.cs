@@ -13,7 +13,7 @@ namespace Assets.Scripts.Title
 
         private SingletonSound singletonSound;
 
-        private readonly float TIME_TO_DISABLE_LIGHTING = 0.6f;
+        private readonly float TIME_TO_DISABLE_BOMB = 0.6f;
 
         void Awake()
         {
@@ -46,7 +46,7 @@ namespace Assets.Scripts.Title
 
         IEnumerator DisableBombAttackSpawn()
         {
-            yield return new WaitForSeconds(TIME_TO_DISABLE_LIGHTING);
+            yield return new WaitForSeconds(TIME_TO_DISABLE_BOMB);
             bombAttackSpawn.SetActive(false);
         }
     }
