@@ -38,7 +38,7 @@ public class BoardManager : MonoBehaviour
 	/// <summary>
 	/// Pos Bird
 	/// </summary>
-	private SingletonPosBird singletonPoBird;
+	private SingletonPosBird singletonPosBird;
 
 	/// <summary>
 	/// Manager Bird Vs Zombie
@@ -59,7 +59,7 @@ public class BoardManager : MonoBehaviour
 	/// <summary>
 	/// Sound
 	/// </summary>
-	SingletonSound singletionSound;
+	SingletonSound singletonSound;
 
 	public static readonly int NUMBER_HOUSE_BIRD_HOR = 4;
 	public static readonly int NUMBER_HOUSE_BIRD_VER = 7;
@@ -72,7 +72,7 @@ public class BoardManager : MonoBehaviour
     private int levelSelect;
 
     /// <summary>
-    /// Ramdom bird
+    /// Random bird
     /// </summary>
     private List<int> typeBirds;
 
@@ -86,18 +86,18 @@ public class BoardManager : MonoBehaviour
         typeBirds = new List<int>();
         if (levelSelect < 5)
         {
-            typeBirds.Add(RamdomBird());
+            typeBirds.Add(RandomBird());
         }
         else if (levelSelect < 10)
         {
-            typeBirds.Add(RamdomBird());
-            typeBirds.Add(RamdomBird());
+            typeBirds.Add(RandomBird());
+            typeBirds.Add(RandomBird());
         }
         else if (levelSelect < 15)
         {
-            typeBirds.Add(RamdomBird());
-            typeBirds.Add(RamdomBird());
-            typeBirds.Add(RamdomBird());
+            typeBirds.Add(RandomBird());
+            typeBirds.Add(RandomBird());
+            typeBirds.Add(RandomBird());
         }
 
 		isAttacking = false;
@@ -106,7 +106,7 @@ public class BoardManager : MonoBehaviour
 		changeSpeed = false;
 		speedCurrent = TIME_REPEAT_SPAWN_BIRD;
 
-		singletionSound = SingletonSound.GetInstance();
+		singletonSound = SingletonSound.GetInstance();
 
 		/// Manager bird
 		singletonManagerBird = SingletonManagerBird.GetInstance();
@@ -116,14 +116,14 @@ public class BoardManager : MonoBehaviour
 		effectAttack = new EffectAttack();
 		delegateBFS = DelegateBFS.GetInstance();
 
-		singletonPoBird = SingletonPosBird.GetInstance();
-		singletonPoBird.ResetPosBird();
+		singletonPosBird = SingletonPosBird.GetInstance();
+		singletonPosBird.ResetPosBird();
 
 		factorySpawnBird = spawnBird.GetComponent<FactorySpawnBird>();
 
 		backgroundSprite = background.gameObject.GetComponent<SpriteRenderer>();
 
-		RamdomBackground();
+		RandomBackground();
 
 		AddFloor();
 		StartCoroutine(SpawnBird());
@@ -162,7 +162,7 @@ public class BoardManager : MonoBehaviour
 				direction = (dirY < 0) ? 1 : 3; // up : down
 			}
 			// Sound: Move 
-			singletionSound.SoundMove();
+			singletonSound.SoundMove();
 			MoveByArrow(direction);
         }
 		return false;
@@ -205,7 +205,7 @@ public class BoardManager : MonoBehaviour
 	IEnumerator SpawnBird () {
         // Kiem tra Zombie co dang tan cong hay khong
 		if (!isAttacking) {
-			int pos = singletonPoBird.RamdomPosBird();
+			int pos = singletonPosBird.RandomPosBird();
 			if (pos != -1)
 			{
                 // Get bird type
@@ -251,7 +251,7 @@ public class BoardManager : MonoBehaviour
 		}
 	}
 
-	void RamdomBackground () {
+	void RandomBackground () {
 		int ranBackground = Random.Range(0, 4);
 		backgroundSprite.sprite = backgrounds[ranBackground];
 	}
@@ -260,7 +260,7 @@ public class BoardManager : MonoBehaviour
     /// Random bird
     /// </summary>
     /// <returns></returns>
-    int RamdomBird()
+    int RandomBird()
     {
         int type = 0;
         while (true)

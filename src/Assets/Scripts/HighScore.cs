@@ -5,14 +5,14 @@ public class HighScore : MonoBehaviour {
 
     public GameObject panelHighscore;
 
-    SingletonSound singletionSound;
+    SingletonSound singletonSound;
 
     Animator animator;
 
 	// Use this for initialization
 	void Awake () {
-        singletionSound = SingletonSound.GetInstance();
-        singletionSound.SoundChain();
+        singletonSound = SingletonSound.GetInstance();
+        singletonSound.SoundChain();
 
         animator = panelHighscore.GetComponent<Animator>();
         animator.Play("Open");
@@ -20,8 +20,8 @@ public class HighScore : MonoBehaviour {
 
     public void Close()
     {
-        singletionSound.SoundClick();
-        singletionSound.SoundChain();
+        singletonSound.SoundClick();
+        singletonSound.SoundChain();
 
         animator.Play("Close");
         Invoke("MainMenu", 0.8f);

@@ -105,7 +105,7 @@ namespace Assets.Scripts.ManagerBirdVsZombie
             List<ZombieNumber> zombies = wavePresent.zombies;
             ZombieNumber zombie;
 
-            List<int> posYZombieCanSpam = RandomPositionYZombie(zombies);
+            List<int> posYZombieCanSpawn = RandomPositionYZombie(zombies);
             for (int i = 0; i < zombies.Count; i++)
             {
                 zombie = zombies[i];
@@ -124,10 +124,10 @@ namespace Assets.Scripts.ManagerBirdVsZombie
             for (int i = 0; i < lsSpawnZombie.Count; i++)
             {
                 zb = lsSpawnZombie[i];
-                posYRandom = GetRandomPositionYMin(posYZombieCanSpam);
+                posYRandom = GetRandomPositionYMin(posYZombieCanSpawn);
                 posX = RandomXZombieOb(wavePresent.xMin, wavePresent.xMax, posYRandom);
 
-                posYZombieCanSpam.Remove(posYRandom);
+                posYZombieCanSpawn.Remove(posYRandom);
 
                 zb.y = posYRandom;
                 zb.x = posX;

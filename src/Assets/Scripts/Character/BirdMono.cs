@@ -24,11 +24,11 @@ namespace Assets.Scripts.Character
             else if (tagCollider.StartsWith("Zombie"))
             {
                 // Xoa Zombie
-                Delele(collider.gameObject);
+                Delete(collider.gameObject);
             }
         }
 
-        void Delele(GameObject collOb) {
+        void Delete(GameObject collOb) {
             var zombiesScript = ZombieManager.GetZombies();
             Zombie zombie = null;
 

@@ -353,12 +353,12 @@ namespace Assets.Scripts.Level
             LoadPage1();
         }
 
-        IEnumerator PostHightScore(string _url)
+        IEnumerator PostHighScore(string _url)
         {
             yield return new WWW(_url);
         }
 
-        void UpHightScore()
+        void UpHighScore()
         {
             string url;
 
@@ -366,7 +366,7 @@ namespace Assets.Scripts.Level
             string _name = PlayerPrefs.GetString("_pf_email");
             if (string.IsNullOrEmpty(_name)) _name = "Player";
             url = string.Format(Global.url_up, PlayerPrefs.GetInt(Global._pf_max_score), System.Uri.EscapeDataString(_name), SystemInfo.deviceUniqueIdentifier, System.Uri.EscapeDataString(mail), Global.id);
-            StartCoroutine(PostHightScore(url));
+            StartCoroutine(PostHighScore(url));
         }
     }
 }

@@ -74,11 +74,11 @@ namespace Assets.Scripts.Level
             if (bestScore < score)
             {
                 playPre.SetBestScore(levelSelect, score);
-                UpHightScore(GetTotalScore());
+                UpHighScore(GetTotalScore());
             }
         }
 
-        private void UpHightScore(int score)
+        private void UpHighScore(int score)
         {
             string url, userName;
             string email = UnityEngine.PlayerPrefs.GetString(Global._pf_email);

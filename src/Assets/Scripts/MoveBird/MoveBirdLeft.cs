@@ -107,9 +107,9 @@ namespace Assets.Scripts.MoveBird
 
 
         /// <summary>
-        /// Get dealine bird move
+        /// Get deadline bird move
         /// </summary>
-        protected override void GetDealineBirdMove()
+        protected override void GetDeadlineBirdMove()
         {
             int countBirdMove = lsBirdCanMove.Count;
             deadlineBirdMove = new float[countBirdMove];

@@ -43,7 +43,7 @@ namespace Assets.Scripts.MoveBird
         /// <summary>
         /// Singleton sound
         /// </summary>
-        private SingletonSound singletionSound;
+        private SingletonSound singletonSound;
 
         /// <summary>
         /// Constructor
@@ -52,7 +52,7 @@ namespace Assets.Scripts.MoveBird
         /// <param name="yBirdTouch">Position y of bird is touching</param>
         public MoveBirdRight(int xBirdTouch, int yBirdTouch)
         {
-            singletionSound = SingletonSound.GetInstance();
+            singletonSound = SingletonSound.GetInstance();
             this.xBirdTouch = xBirdTouch;
             this.yBirdTouch = yBirdTouch;
         }
@@ -144,9 +144,9 @@ namespace Assets.Scripts.MoveBird
 
 
         /// <summary>
-        /// Get dealine bird move
+        /// Get deadline bird move
         /// </summary>
-        protected override void GetDealineBirdMove()
+        protected override void GetDeadlineBirdMove()
         {
             int countBirdMove = lsBirdCanMove.Count;
             deadlineBirdMove = new float[countBirdMove];
@@ -173,7 +173,7 @@ namespace Assets.Scripts.MoveBird
                 singletonManagerBird.AddCloneRefBird(cloneRefBird);
 
                 canGoToAttack = true;
-                singletionSound.SoundFly();
+                singletonSound.SoundFly();
             }
 
         }

@@ -91,7 +91,7 @@ namespace Assets.Scripts.MoveBird
         protected abstract void AddBirdCanMove();
         protected abstract void ArrangePosBird();
         protected abstract void DeleteBirdCantMove();
-        protected abstract void GetDealineBirdMove();
+        protected abstract void GetDeadlineBirdMove();
         protected abstract void ChangePosVsNameBird();
         
 
@@ -115,7 +115,7 @@ namespace Assets.Scripts.MoveBird
             AddBirdCanMove();
             ArrangePosBird();
             DeleteBirdCantMove();
-            GetDealineBirdMove();
+            GetDeadlineBirdMove();
             ChangePosVsNameBird();
         }
 

@@ -54,10 +54,10 @@ namespace Assets.Scripts.PosBird
 
 
         /// <summary>
-        /// Ramdom pos
+        /// Random pos
         /// </summary>
         /// <returns>Pos of bird</returns>
-        public int RamdomPosBird()
+        public int RandomPosBird()
         {
 
             lock (syncObj)

@@ -6,7 +6,7 @@ namespace Assets.Scripts.Sound
     {
         public static readonly int OFF = 0, ON = 1;
 
-        private static SingletonSound magSound;
+        private static SingletonSound singletonSound;
 
         public AudioSource audioClick, audioBoom,
                            audioCoin, audioFly, audioDead,
@@ -17,11 +17,11 @@ namespace Assets.Scripts.Sound
 
         public static SingletonSound GetInstance()
         {
-            if (magSound == null)
+            if (singletonSound == null)
             {
-                magSound = new SingletonSound();
+                singletonSound = new SingletonSound();
             }
-            return magSound;
+            return singletonSound;
         }
 
         public void SoundClick()

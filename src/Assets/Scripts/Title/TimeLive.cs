@@ -13,7 +13,7 @@ namespace Assets.Scripts.Title
 
         private static GameOver gameover;
 
-        private static object sysnObject = new object();
+        private static object syncObject = new object();
 
         void Awake()
         {
@@ -28,7 +28,7 @@ namespace Assets.Scripts.Title
 
         public static void MinusTime()
         {
-            lock (sysnObject)
+            lock (syncObject)
             {
                 if (liveCurrent > 0)
                 {
