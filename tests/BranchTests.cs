@@ -7,7 +7,7 @@ using Xunit;
 namespace BirdVsZombie.Tests
 {
     /// <summary>
-    /// The rules and branches that the jobs rest on.
+    /// The rules and branches that the features rest on.
     /// </summary>
     public class BranchTests
     {

@@ -9,9 +9,9 @@ using Xunit;
 namespace BirdVsZombie.Tests
 {
     /// <summary>
-    /// One test a job, played through the example's scenes and commands.
+    /// One test a feature of the game, played through the example's scenes and commands.
     /// </summary>
-    public class JobTests
+    public class FeatureTests
     {
         [Fact]
         public void MainMenuKeepsItsSoundsAcrossScenesAndAsksForTheEmailOnce()
